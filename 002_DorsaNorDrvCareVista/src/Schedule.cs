@@ -96,7 +96,7 @@ namespace DorsaNor.DrvCareVista
 				}
 
 			}
-			catch (System.IO.FileNotFoundException) {
+			catch (System.ArgumentOutOfRangeException) {
 				status = true;
 			}
 			return status;

@@ -25,9 +25,8 @@ namespace DorsaNor.Controls
 
 				if( this.Text != "" )
 				{
-					// Formats a non-empty value at once by calling the base handler with null
-					// arguments.
-					base.OnLeave( null );
+					// Formats a non-empty value at once, as leaving the box would.
+					this.OnLeave( null );
 				}
 			}
 		}

@@ -72,9 +72,7 @@ namespace DorsaNor.Controls
 			//forward slash
 			if( e.KeyChar == '/' )
 			{
-				// Inside this branch Length is 2 or 5, so the inner checks for 1 and 4 never
-				// match.
-				if( this.Text.Length == 2 || this.Text.Length == 5 )
+				if( this.Text.Length == 1 || this.Text.Length == 2 || this.Text.Length == 4 || this.Text.Length == 5 )
 				{	
 					//Handles text entered as 1/12/2002, auto adjusting it to 01/12/2002
 					if( this.Text.Length == 1 )
