@@ -48,13 +48,17 @@ namespace DorsaNor.Tests
 		}
 
 		[Fact]
-		public void IsDayCountsAMissingFileAsDue()
+		public void IsDayCountsAMissingFileAsDueAndAFirstScheduleIsSaved()
 		{
 			File.Delete( m_File );
 			bool Due = false;
 
 			Assert.Equal( 1, ldTestHelp.CloseModals( delegate { Due = new Schedule().IsDay(); } ) );
 			Assert.True( Due );
+
+			// A first schedule starts with its flag clear.
+			Assert.Equal( 1, ldTestHelp.CloseModals( delegate { new Schedule().WriteSchedule( "Monday", "Clean disk" ); } ) );
+			Assert.Equal( new string[]{ "Monday", "Clean disk", "0" }, File.ReadAllLines( m_File ) );
 		}
 	}
 }

@@ -168,7 +168,7 @@ namespace DorsaNor.Tests
 			string NoDir = Path.Combine( m_Dir, "nodir", "file.txt" );
 			bool Ret = true;
 
-			Assert.True( ldCommon.WriteToFile( NoDir, "text", false, false ) );
+			Assert.False( ldCommon.WriteToFile( NoDir, "text", false, false ) );
 			Assert.Equal( 1, ldTestHelp.CloseModals( delegate { Ret = ldCommon.WriteToFile( NoDir, "text", false, true ); } ) );
 			Assert.False( Ret );
 

@@ -108,7 +108,7 @@ namespace DorsaNor.Tests
 			Lb.SetSelected( 0, true );
 			Assert.Empty( Lb.DeleteSelectedItem() );
 			Assert.Equal( new object[]{ "c", "e", "f" }, new ArrayList( Lb.Items ).ToArray() );
-			Assert.Throws<ArgumentOutOfRangeException>( delegate { Lb.DeleteSelectedItem(); } );
+			Lb.DeleteSelectedItem();
 
 			// The Delete key removes what is selected.
 			Lb.SetSelected( 2, true );
@@ -120,7 +120,7 @@ namespace DorsaNor.Tests
 		[Fact]
 		public void ldListBoxDrawsInItsColoursAndSelectsOnItsThreads()
 		{
-			ldListBox Lb = new ldListBox();
+			ldDrawProbe Lb = new ldDrawProbe();
 			Lb.SelectionMode = SelectionMode.MultiSimple;
 			Lb.setFontColor = Color.Red;
 			Lb.setSelectColor = Color.Lime;
@@ -133,10 +133,26 @@ namespace DorsaNor.Tests
 			Assert.True( HasColour( Shot, Color.Red ) );
 			Assert.True( HasColour( Shot, Color.Lime ) );
 
+			// A selected item is drawn in the select colour whatever state flags come with it.
+			Bitmap Drawn = new Bitmap( Lb.Width, Lb.Height );
+			Lb.Draw( Graphics.FromImage( Drawn ), 0, DrawItemState.Selected | DrawItemState.Focus | DrawItemState.NoAccelerator );
+			Assert.True( HasColour( Drawn, Color.Lime ) );
+
+			// Handlers see the changes on the form's thread, with IsSelecting set from the call on.
+			System.Threading.Thread FormThread = System.Threading.Thread.CurrentThread;
+			int Changes = 0, Wrong = 0;
+			Lb.SelectedIndexChanged += delegate
+			{
+				Changes++;
+				Wrong += ( System.Threading.Thread.CurrentThread != FormThread || !Lb.IsSelecting ) ? 1 : 0;
+			};
 			Lb.SelectAllItems();
+			Assert.True( Lb.IsSelecting );
 			Assert.True( Waited( delegate { return Lb.SelectedIndices.Count == 3 && !Lb.IsSelecting; } ) );
 			Lb.UnSelectAllItems();
 			Assert.True( Waited( delegate { return Lb.SelectedIndices.Count == 0 && !Lb.IsSelecting; } ) );
+			Assert.True( Changes > 0 );
+			Assert.Equal( 0, Wrong );
 			TestForm.Close();
 		}
 
@@ -161,6 +177,7 @@ namespace DorsaNor.Tests
 			for( int i = 0; i < 50 && !Done(); i++ )
 			{
 				System.Threading.Thread.Sleep( 100 );
+				Application.DoEvents();
 			}
 
 			return Done();
@@ -199,6 +216,17 @@ namespace DorsaNor.Tests
 			Assert.Equal( 7, Lv.Items.Count );
 			Assert.Equal( "r2", Lv.Items[2].Text );
 			TestForm.Close();
+		}
+	}
+
+	/// <summary>
+	/// An ldListBox whose items the test draws with the state it chooses.
+	/// </summary>
+	public class ldDrawProbe : ldListBox
+	{
+		public void Draw( Graphics Gr, int Index, DrawItemState State )
+		{
+			OnDrawItem( new DrawItemEventArgs( Gr, Font, GetItemRectangle( Index ), Index, State ) );
 		}
 	}
 }

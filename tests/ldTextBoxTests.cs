@@ -85,6 +85,9 @@ namespace DorsaNor.Tests
 			ldCurrencyTextBox Box = new ldCurrencyTextBox();
 			TextBox Other = new TextBox();
 			Form TestForm = ldTestHelp.Show( Box, Other );
+			int Enters = 0, Leaves = 0;
+			Box.Enter += delegate { Enters++; };
+			Box.Leave += delegate { Leaves++; };
 
 			ldTestHelp.Focus( Box );
 			ldTestHelp.Type( Box, "1a234.5.67" );
@@ -100,6 +103,7 @@ namespace DorsaNor.Tests
 			// A value set shows as leaving the box shows it.
 			Box.DataText = "98765.4";
 			Assert.Equal( "$98,765.4", Box.Text );
+			Assert.True( Enters > 0 && Leaves > 0 );
 			TestForm.Close();
 		}
 
@@ -114,8 +118,15 @@ namespace DorsaNor.Tests
 			Assert.Equal( "12/13/2003", Typed( new ldDateTextBox(), "12\b\b2/132003" ) );
 
 			ldDateTextBox Box = new ldDateTextBox();
+			int Changes = 0;
+			Box.TextChanged += delegate { Changes++; };
 			Box.SetTextToData = "1/5/2004 12:00:00 AM";
 			Assert.Equal( "01/05/2004", Box.Text );
+			Assert.Equal( 1, Changes );
+
+			// A null date from the database arrives as "".
+			Box.SetTextToData = "";
+			Assert.Equal( "", Box.Text );
 		}
 
 		[Fact]
@@ -124,7 +135,7 @@ namespace DorsaNor.Tests
 			ldDateTextBox Box = new ldDateTextBox();
 			TextBox Other = new TextBox();
 			Form TestForm = ldTestHelp.Show( Box, Other );
-			string[] Bad = { "13/01/2004", "02/30/2004", "04/31/2004", "01/32/2004", "1/2/3", "ab/cd/efgh" };
+			string[] Bad = { "13/01/2004", "02/30/2004", "04/31/2004", "01/32/2004", "1/2/3", "12/3/200", "ab/cd/efgh" };
 			string[] Good = { "2/2/2003", "02/29/2004", "04/30/2004", "12/31/2004", "" };
 
 			foreach( string Date in Bad )

@@ -33,8 +33,8 @@ namespace DorsaNor.DrvCareVista
 			ArrayList aList = new ArrayList();
 			ldCommon.ReadFromFile(Application.StartupPath + fileName,ref aList,true);
 			// Keeps the current done flag so that changing the schedule doesn't re-trigger or
-			// clear today's run.
-			string tmp = aList[2].ToString();
+			// clear today's run; a first schedule starts with the flag clear.
+			string tmp = aList.Count > 2 ? aList[2].ToString() : "0";
 
 			ldCommon.WriteToFile(Application.StartupPath + fileName,pDay,false, true);
 			ldCommon.WriteToFile(Application.StartupPath + fileName,pTasks,true, true);

@@ -280,11 +280,10 @@ namespace DorsaNor.Common
 		public static bool WriteToFile( String FileName, System.Collections.ArrayList AList, bool Append, bool DisplayErr )
 		{
 			bool WriteOk = false;
+			System.IO.StreamWriter Sw = null;
 
 			try	//Catch file I/O exceptions.
 			{	
-				System.IO.StreamWriter Sw;
-
 				if( Append )
 				{
 					Sw = System.IO.File.AppendText( FileName ); 
@@ -295,13 +294,11 @@ namespace DorsaNor.Common
 				}
 
 				// Every element must be a String or the cast in foreach throws, which lands in the
-				// general catch.
+				// general catch; the file is closed either way.
 				foreach( String wstr in AList )
 				{
 					Sw.WriteLine( wstr );
 				}
-
-				Sw.Close(); 
 
 				WriteOk = true;
 			}
@@ -313,7 +310,7 @@ namespace DorsaNor.Common
 				}
 				else
 				{
-					WriteOk = true;
+					WriteOk = false;
 				}
 			}
 			catch( Exception e )
@@ -321,6 +318,13 @@ namespace DorsaNor.Common
 				if( DisplayErr )
 				{
 					System.Windows.Forms.MessageBox.Show( e.ToString() );
+				}
+			}
+			finally
+			{
+				if( Sw != null )
+				{
+					Sw.Close();
 				}
 			}
 
@@ -399,7 +403,8 @@ namespace DorsaNor.Common
 			{
 				NumStr = Num[len] + NumStr;
 				
-				if( ctr == 3 )
+				// No comma goes between a minus sign and the first digit.
+				if( ctr == 3 && ( len == 0 || Num[len-1] != '-' ) )
 				{
 					NumStr = "," + NumStr;
 					ctr = 0;
@@ -410,8 +415,8 @@ namespace DorsaNor.Common
 			}
 
 			// A leading comma appears when the digit count is a multiple of three, e.g. "123456"
-			// builds ",123,456".
-			if( NumStr[0] == ',' )
+			// builds ",123,456"; NumStr stays null for "".
+			if( NumStr != null && NumStr[0] == ',' )
 			{
 				StrReturn = NumStr.Remove(0,1);
 			}
@@ -450,7 +455,8 @@ namespace DorsaNor.Common
 			{
 				NumStr = Num[len] + NumStr;
 				
-				if( ctr == 3 )
+				// No comma goes between a minus sign and the first digit.
+				if( ctr == 3 && ( len == 0 || Num[len-1] != '-' ) )
 				{
 					NumStr = "," + NumStr;
 					ctr = 0;

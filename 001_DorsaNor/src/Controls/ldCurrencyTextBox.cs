@@ -35,6 +35,7 @@ namespace DorsaNor.Controls
 		{
 			this.Text = this.Text.Replace( "$" ,"" );
 			this.Text = this.Text.Replace( "," ,"" );
+			base.OnEnter( e );
 		}
 
 		protected override void OnLeave( System.EventArgs e )
@@ -46,6 +47,8 @@ namespace DorsaNor.Controls
 				this.Text = ldCommon.AddCommasToStrDecimal( this.Text );
 				this.Text = "$" + this.Text;
 			}
+
+			base.OnLeave( e );
 		}
 
 		protected override void OnKeyPress( System.Windows.Forms.KeyPressEventArgs e  )

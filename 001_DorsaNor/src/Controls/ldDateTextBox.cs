@@ -31,16 +31,16 @@ namespace DorsaNor.Controls
 
 		/// <summary>
 		/// Pads single-digit month and day, e.g. "2/2/2003" becomes "02/2/2003", then "02/02/2003".
-		/// Assumes the string is at least five characters.
+		/// Strings too short to hold a padded part, e.g. "" for a null date, are left as they are.
 		/// </summary>
 		private string FormatDate( string DateStr )
 		{
-			if( DateStr[1] == '/' )
+			if( DateStr.Length > 1 && DateStr[1] == '/' )
 			{
 				DateStr = "0" + DateStr;
 			}
 
-			if( DateStr[4] == '/' )
+			if( DateStr.Length > 8 && DateStr[4] == '/' )
 			{
 				// Takes the day plus "/YYYY" (six characters from index 3) and re-adds it after a
 				// "0".
@@ -112,6 +112,7 @@ namespace DorsaNor.Controls
 			}
 
 			BackspacePressed = false;
+			base.OnTextChanged( e );
 		}//end of OnTextChanged
 
 		protected override void OnValidating( System.ComponentModel.CancelEventArgs e  )

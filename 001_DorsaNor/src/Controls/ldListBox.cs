@@ -19,8 +19,13 @@ namespace DorsaNor.Controls
 		private Color gfontColor = Color.Black;
 		private Color gselectColor = Color.Blue;
 
-		private bool gselecting = false;
+		private volatile bool gselecting = false;
 		private bool gdeleting = false;
+
+		/// <summary>
+		/// Lets the selection threads hand SetSelected to the thread that owns the control.
+		/// </summary>
+		private delegate void SetSelectedHandler( int index, bool value );
 
 		public ldListBox()
 		{
@@ -73,9 +78,11 @@ namespace DorsaNor.Controls
 			System.Collections.ArrayList AL = new System.Collections.ArrayList();
 			
 			gdeleting = true;
-			// Throws when nothing is selected, since SelectedIndex is then -1. Always returns an
-			// empty list.
-			this.Items.RemoveAt( this.SelectedIndex );
+			// Nothing is removed when nothing is selected. Always returns an empty list.
+			if( this.SelectedIndex != -1 )
+			{
+				this.Items.RemoveAt( this.SelectedIndex );
+			}
 			gdeleting = false;
 
 			return AL;
@@ -122,12 +129,8 @@ namespace DorsaNor.Controls
 
 			try
 			{
-                // Compares the whole state value, so a selected item with any other flag mix is
-                // drawn in the normal colour.
-                if( e.State == DrawItemState.Selected || 
-					e.State == (DrawItemState.Selected | DrawItemState.Focus | DrawItemState.NoAccelerator | DrawItemState.NoFocusRect) ||
-					e.State == (DrawItemState.Selected | DrawItemState.Focus) ||
-					e.State == (DrawItemState.Selected | DrawItemState.NoAccelerator | DrawItemState.NoFocusRect) )
+                // A selected item is drawn in the select colour whatever other state flags it has.
+                if( ( e.State & DrawItemState.Selected ) == DrawItemState.Selected )
 					{
                     goffScreenDC.DrawString( this.Items[e.Index].ToString(), new Font("Tahoma",8f,FontStyle.Bold), new SolidBrush( gselectColor ), e.Bounds );
                 }
@@ -148,10 +151,11 @@ namespace DorsaNor.Controls
 		}
 
 		/// <summary>
-		/// Runs the selection on a new thread that calls SetSelected directly on the control.
+		/// Runs the selection on a new thread that hands each SetSelected to the control's thread.
 		/// </summary>
 		public void SelectAllItems()
 		{
+			gselecting = true;
 			gselectAllThrd = new Thread( new ThreadStart( this.SelectAllItemsThrd ) );
 			gselectAllThrd.Start();
 		}
@@ -166,7 +170,7 @@ namespace DorsaNor.Controls
 
 			for( int Temp = 0; Temp < TotalItems; Temp++ )
 			{
-				this.SetSelected( Temp, true );
+				this.Invoke( new SetSelectedHandler( this.SetSelected ), new object[]{ Temp, true } );
 			}
 
 			gselecting = false;
@@ -174,6 +178,7 @@ namespace DorsaNor.Controls
 
 		public void UnSelectAllItems()
 		{
+			gselecting = true;
 			gunSelectAllThrd = new Thread( new ThreadStart( this.UnSelectAllItemsThrd ) );
 			gunSelectAllThrd.Start();
 		}
@@ -186,7 +191,7 @@ namespace DorsaNor.Controls
 
 			for( int Temp = 0; Temp < TotalItems; Temp++ )
 			{
-				this.SetSelected( Temp, false );
+				this.Invoke( new SetSelectedHandler( this.SetSelected ), new object[]{ Temp, false } );
 			}
 
 			gselecting = false;
