@@ -541,7 +541,7 @@ namespace DorsaNor.Common
 			int startTick = System.Environment.TickCount;
 
 			// Busy loop that keeps the CPU and the UI thread occupied for the whole delay.
-			do{}while( ((System.Environment.TickCount) - startTick) < milliSeconds );
+			do{}while( (System.Environment.TickCount - startTick) < milliSeconds );
 		}
 
 		/// <summary>

@@ -23,8 +23,7 @@ namespace DorsaNor.Controls
 		/// </summary>
 		public override bool PreProcessMessage( ref System.Windows.Forms.Message msg )
 		{
-			bool Ret = false;
-			return Ret;
+			return false;
 		}
 	}
 }
