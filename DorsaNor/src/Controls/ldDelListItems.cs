@@ -6,8 +6,8 @@ namespace DorsaNor.Controls
 	{
 		public void DeleteSelectedItems( int KeyVal, ListBox LB )
 		{
-			// 46 is the Delete key code; any other key does nothing.
-			if( KeyVal == 46 )
+			// Any key other than Delete does nothing.
+			if( KeyVal == (int) Keys.Delete )
 			{
 				// Runs from the end so removing an item does not shift the indexes still to be
 				// checked.
