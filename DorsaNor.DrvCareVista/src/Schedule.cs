@@ -34,11 +34,11 @@ namespace DorsaNor.DrvCareVista
 			ldCommon.ReadFromFile(Application.StartupPath + fileName,ref aList,true);
 			// Keeps the current done flag so that changing the schedule doesn't re-trigger or
 			// clear today's run; a first schedule starts with the flag clear.
-			string tmp = aList.Count > 2 ? aList[2].ToString() : "0";
+			string doneFlag = aList.Count > 2 ? aList[2].ToString() : "0";
 
 			ldCommon.WriteToFile(Application.StartupPath + fileName,pDay,false, true);
 			ldCommon.WriteToFile(Application.StartupPath + fileName,pTasks,true, true);
-			ldCommon.WriteToFile(Application.StartupPath + fileName,tmp, true, true);
+			ldCommon.WriteToFile(Application.StartupPath + fileName,doneFlag, true, true);
 			
 		}
 
@@ -69,17 +69,17 @@ namespace DorsaNor.DrvCareVista
 		public bool IsDay() {
 			
 			bool status = false;
-			string v = null;
+			string doneFlag = null;
 			try {
 				ArrayList aList = new ArrayList();
 				ldCommon.ReadFromFile(Application.StartupPath + fileName,ref aList,true);
 				dayStr = aList[0].ToString();
 				tasks = aList[1].ToString();
-				v = aList[2].ToString();
-				string tmpStr = System.DateTime.Now.DayOfWeek.ToString();
+				doneFlag = aList[2].ToString();
+				string today = System.DateTime.Now.DayOfWeek.ToString();
 				// The weekday name compares against the stored line exactly, so the stored day
 				// must be a DayOfWeek name such as "Monday".
-				if ( dayStr == tmpStr && v == "0")
+				if ( dayStr == today && doneFlag == "0")
 				{
 					// The first write passes false and the next two pass true; the order keeps
 					// day, tasks and flag as lines one to three.
@@ -88,7 +88,7 @@ namespace DorsaNor.DrvCareVista
 					ldCommon.WriteToFile(Application.StartupPath + fileName, "1",true, true);
 					status = true;
 				}
-				else if (dayStr != tmpStr && v == "1") {
+				else if (dayStr != today && doneFlag == "1") {
 
 					ldCommon.WriteToFile(Application.StartupPath + fileName,dayStr,false, true);
 					ldCommon.WriteToFile(Application.StartupPath + fileName,tasks,true,true);

@@ -168,9 +168,9 @@ namespace DorsaNor.Controls
 
 			int TotalItems = this.GetCountAsInt;
 
-			for( int Temp = 0; Temp < TotalItems; Temp++ )
+			for( int i = 0; i < TotalItems; i++ )
 			{
-				this.Invoke( new SetSelectedHandler( this.SetSelected ), new object[]{ Temp, true } );
+				this.Invoke( new SetSelectedHandler( this.SetSelected ), new object[]{ i, true } );
 			}
 
 			gselecting = false;
@@ -189,9 +189,9 @@ namespace DorsaNor.Controls
 
 			int TotalItems = this.GetCountAsInt;
 
-			for( int Temp = 0; Temp < TotalItems; Temp++ )
+			for( int i = 0; i < TotalItems; i++ )
 			{
-				this.Invoke( new SetSelectedHandler( this.SetSelected ), new object[]{ Temp, false } );
+				this.Invoke( new SetSelectedHandler( this.SetSelected ), new object[]{ i, false } );
 			}
 
 			gselecting = false;

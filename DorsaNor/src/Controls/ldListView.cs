@@ -21,15 +21,15 @@ namespace DorsaNor.Controls
 
 		public void RemoveSelected()
 		{
-			System.Windows.Forms.ListView.SelectedIndexCollection Index = this.SelectedIndices;
+			System.Windows.Forms.ListView.SelectedIndexCollection SelIndexs = this.SelectedIndices;
 
-			int ListViewCount = Index.Count;
+			int SelectedCount = SelIndexs.Count;
 
 			// Removes from the end of the selected set so the remaining selected indexes stay
 			// valid.
-			for( int i = ListViewCount; i > 0; i-- )
+			for( int i = SelectedCount; i > 0; i-- )
 			{
-				this.Items.RemoveAt( Index[i-1] );
+				this.Items.RemoveAt( SelIndexs[i-1] );
 			}
 		}
 
