@@ -12,10 +12,10 @@ namespace DorsaNor.Common
 		/// </summary>
 		public struct RECT
 		{
-			public int left;                //最左坐标
-			public int top;                 //最上坐标
-			public int right;               //最右坐标
-			public int bottom;              //最下坐标
+			public int left;                //Left edge
+			public int top;                 //Top edge
+			public int right;               //Right edge
+			public int bottom;              //Bottom edge
 		}
 
 		/// <summary>

@@ -131,7 +131,7 @@ namespace DorsaNor.Controls
 			{
                 // A selected item is drawn in the select colour whatever other state flags it has.
                 if( ( e.State & DrawItemState.Selected ) == DrawItemState.Selected )
-					{
+                {
                     goffScreenDC.DrawString( this.Items[e.Index].ToString(), new Font("Tahoma",8f,FontStyle.Bold), new SolidBrush( gselectColor ), e.Bounds );
                 }
                 else
