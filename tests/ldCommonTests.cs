@@ -218,6 +218,11 @@ namespace DorsaNor.Tests
 			Assert.Equal( "123,456.78", ldCommon.AddCommasToStrDecimal( "123456.78" ) );
 			Assert.Equal( "12.00", ldCommon.AddCommasToStrDecimal( "12" ) );
 			Assert.Equal( ".5", ldCommon.AddCommasToStrDecimal( ".5" ) );
+
+			// No comma follows a minus sign, and an empty number stays empty.
+			Assert.Equal( "-123,456", ldCommon.AddCommasToStrNumber( "-123456" ) );
+			Assert.Equal( "-123.45", ldCommon.AddCommasToStrDecimal( "-123.45" ) );
+			Assert.Null( ldCommon.AddCommasToStrNumber( "" ) );
 		}
 
 		[Fact]
