@@ -434,9 +434,7 @@ namespace DorsaNor.Common
 		/// </summary>
 		public static string AddCommasToStrDecimal( string Num )
 		{
-			string NumStr = null;
 			string Decimals = null;
-			string StrReturn = null;
 
 			int decIndex = Num.IndexOf( "." );
 
@@ -448,35 +446,9 @@ namespace DorsaNor.Common
 
 			Decimals = Num.Substring( decIndex, Num.Length - decIndex );
 
-			int len = decIndex - 1;
-			int ctr = 1;
-
-			while( len >= 0 )
-			{
-				NumStr = Num[len] + NumStr;
-				
-				// No comma goes between a minus sign and the first digit.
-				if( ctr == 3 && ( len == 0 || Num[len-1] != '-' ) )
-				{
-					NumStr = "," + NumStr;
-					ctr = 0;
-				}
-
-				len--;
-				ctr++;
-			}
-
-			// NumStr stays null when the string starts with '.', so ".5" returns ".5".
-			if( NumStr != null && NumStr[0] == ',' )
-			{
-				StrReturn = NumStr.Remove(0,1);
-			}
-			else
-			{
-				StrReturn = NumStr;
-			}
-
-			return StrReturn + Decimals;
+			// The whole part is grouped as a number; it is null when the string starts with '.',
+			// so ".5" returns ".5".
+			return AddCommasToStrNumber( Num.Substring( 0, decIndex ) ) + Decimals;
 		}
 
 		/// <summary>
